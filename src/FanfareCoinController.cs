@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Fanfare coin effect, removed by the iTween oncomplete callback that names FanfareCoinDone.
+/// </summary>
+public class FanfareCoinController : MonoBehaviour {
+
+	public FanfareCoinController() {
+	}
+
+	public void FanfareCoinDone() {
+		Destroy(this.gameObject);
+	}
+}
