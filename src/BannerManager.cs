@@ -27,6 +27,8 @@ public class BannerManager : MonoBehaviour {
 		
 		Debug.Log("[BannerManager] About create banner");
 		
+		StartAppWrapper.addBanner(StartAppWrapper.BannerType.AUTOMATIC, StartAppWrapper.BannerPosition.BOTTOM);
+		
 		Debug.Log("[BannerManager] Banner created");
 	}
 	
@@ -37,6 +39,14 @@ public class BannerManager : MonoBehaviour {
 			return;
 		}	
 		
+		if (shouldHide)
+		{
+			StartAppWrapper.removeBanner();
+		}
+		else
+		{
+			StartAppWrapper.addBanner(StartAppWrapper.BannerType.AUTOMATIC, StartAppWrapper.BannerPosition.BOTTOM);
+		}
 	}
 	
 	
