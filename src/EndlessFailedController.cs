@@ -324,7 +324,7 @@ public class EndlessFailedController : MonoBehaviour
 		for (int i = 0; i < 5; i++)
 		{
 			GameObject coin = UnityEngine.Object.Instantiate(this.coinPrefab) as GameObject;
-			coin.transform.parent = this.anchorUpperRight;
+			coin.transform.parent = this.anchorMiddleCenter;
 			coin.transform.localPosition = startPos;
 			iTween.MoveTo(coin, iTween.Hash(new object[]
 			{
@@ -363,7 +363,7 @@ public class EndlessFailedController : MonoBehaviour
 		for (int i = 0; i < 20; i++)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(this.fanfareStarPrefab) as GameObject;
-			gameObject.transform.parent = this.anchorMiddleCenter;
+			gameObject.transform.parent = this.anchorUpperRight;
 			gameObject.transform.localPosition = localPosition;
 			float x = localPosition.x + (float)UnityEngine.Random.Range(-200, 200);
 			float y = localPosition.y + (float)UnityEngine.Random.Range(-200, 200);
