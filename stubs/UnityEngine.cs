@@ -106,12 +106,9 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) => EngineHost.Walk(true).FirstOrDefault(g => g.name == name);
 
-		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-		public Component AddComponent(Type type)
+		public T AddComponent<T>() where T : Component, new()
 		{
-			Component c = (Component)Activator.CreateInstance(type);
-			c.gameObject = this;
+			T c = new T { gameObject = this };
 			components.Add(c);
 			if (c is MonoBehaviour b && Live) EngineHost.Awake(b);
 			return c;
@@ -288,13 +285,9 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) =>
 			values.TryGetValue(key, out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 
-		public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out string v) ? v : defaultValue;
-
 		public static void SetInt(string key, int value) => values[key] = value.ToString(CultureInfo.InvariantCulture);
 
 		public static void SetFloat(string key, float value) => values[key] = value.ToString(CultureInfo.InvariantCulture);
-
-		public static void SetString(string key, string value) => values[key] = value;
 
 		public static bool HasKey(string key) => values.ContainsKey(key);
 
