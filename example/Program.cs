@@ -56,13 +56,10 @@ public static class Program
 	/// <summary>The scene object of that name, or of that name with "(Clone)", inactive ones too.</summary>
 	private static GameObject Find(string name)
 	{
-		List<GameObject> all = EngineHost.Roots.SelectMany(Tree).ToList();
+		List<GameObject> all = EngineHost.Roots.SelectMany(r => EngineHost.Tree(r, false)).ToList();
 		return all.FirstOrDefault(g => g.name == name) ?? all.FirstOrDefault(g => g.name == name + "(Clone)")
 			?? throw new ArgumentException("no object " + name);
 	}
-
-	private static IEnumerable<GameObject> Tree(GameObject g) =>
-		new[] { g }.Concat(g.transform.Cast<Transform>().SelectMany(child => Tree(child.gameObject)));
 
 	/// <summary>Reads, and with a value sets, a static field (or reads a static property) of a class.</summary>
 	private static object Static(string path, string value)
