@@ -63,7 +63,8 @@ public static class Scenes
 		Text(tutorial, "magnet", "The magnet pulls in the coins");
 		Text(tutorial, "antiradar", "The anti-radar hides you from the police");
 		tutorial.AddComponent<PowerupsTutorialController>();
-		GameObject store = Node(middle, "in_game_store", 0, -Screen.height * 3f / 2f);
+		GameObject store = Node(middle, "in_game_store");
+		store.transform.localPosition = new Vector3(0, -Screen.height * 3f / 2f, SpawnParams.Z_INGAME_MENU);
 		Text(Node(store, "quick_fix_item"), "item_price_value", "");
 		store.SetActive(false);
 		store.AddComponent<InGameStoreController>();
