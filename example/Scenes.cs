@@ -50,9 +50,10 @@ public static class Scenes
 		GameObject camera = Node(null, GameParams.MAIN_CAMERA_NAME);
 		GameObject middle = Node(camera, "anchor_middle_center");
 		Node(camera, "anchor_upper_right", Screen.width / 2f, Screen.height / 2f);
-		foreach (string icon in new[] { "goggles_icon", "magnet_icon", "antiradar_icon" })
+		string[] icons = { "goggles_icon", "magnet_icon", "antiradar_icon" };
+		for (int i = 0; i < icons.Length; i++)
 		{
-			Node(camera, icon, -Screen.width / 2f + 40, Screen.height / 2f - 40).SetActive(false);
+			Node(camera, icons[i], -Screen.width / 2f + 40 + i * 60, Screen.height / 2f - 40).SetActive(false);
 		}
 		new GameObject(GameParams.TAPJOY_MANAGER_NAME).AddComponent<TapjoyManager>();
 		GameObject armor = Node(null, "armor");
@@ -95,6 +96,7 @@ public static class Scenes
 		fanfareStar.AddComponent<tk2dSprite>();
 		fanfareStar.AddComponent<FanfareStarController>();
 		fuel = EngineHost.Prefab("fuel");
+		Text(fuel, "fuel_value", "");
 		fuel.AddComponent<FuelController>();
 		loading = EngineHost.Prefab("loading");
 		Text(loading, "loading_text", "Loading...");
@@ -135,7 +137,7 @@ public static class Scenes
 		failedController.fuelPrefab = fuel;
 
 		GameObject endless = Prefab("endless_failed");
-		GameObject distance = Counter(endless, "distance", "distance_value", 0);
+		GameObject distance = Counter(endless, "distance", "distance_value", 0, 150);
 		Text(distance, "best_distance_badge", "Best!", 0, 40);
 		EndlessFailedController endlessController = EndScreen(Failed(endless), "Restart", "Menu", "Get coins").AddComponent<EndlessFailedController>();
 		endlessController.fanfareStarPrefab = fanfareStar;
@@ -172,9 +174,9 @@ public static class Scenes
 		return screen;
 	}
 
-	private static GameObject Counter(GameObject screen, string name, string value, float x)
+	private static GameObject Counter(GameObject screen, string name, string value, float x, float y = 0)
 	{
-		GameObject field = Node(screen, name, x, 0);
+		GameObject field = Node(screen, name, x, y);
 		Text(field, value, "");
 		return field;
 	}

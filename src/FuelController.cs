@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Fuel for the episodes: a restart after a failed level uses one unit.
+/// Fuel for the episodes: shows the fuel left, and a restart after a failed level uses one unit.
 /// </summary>
 public class FuelController : MonoBehaviour
 {
@@ -10,6 +10,13 @@ public class FuelController : MonoBehaviour
 	public FuelEvent fuelUsedComplete;
 	
 	public FuelEvent noFuelComplete;
+	
+	private void Start()
+	{
+		tk2dTextMesh fuelValue = GameUtils.FindChild(gameObject, "fuel_value").GetComponent<tk2dTextMesh>();
+		fuelValue.text = GameParams.FUEL_LEVEL.ToString();
+		fuelValue.Commit();
+	}
 	
 	public void UseFuel()
 	{

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Boots the game each time the main menu loads: saved progress and settings, publisher flags and
-/// the ads.
+/// Boots the game each time the main menu loads: saved progress and settings, the menu music, publisher
+/// flags and the ads.
 /// </summary>
 public class MainMenuController : MonoBehaviour
 {
@@ -19,6 +19,7 @@ public class MainMenuController : MonoBehaviour
 		GameParams.InitParams();
 		GameParams.SOUND_ENABLED = PersistManager.GetSound();
 		GameParams.MUSIC_ENABLED = PersistManager.GetMusic();
+		MusicManager.GetInstance().PlayMusic(MusicManager.MusicType.MENU_THEME);
 		if (GameParams.INTERSTITIAL_ENABLED)
 		{
 			InterstitialManager.Init();

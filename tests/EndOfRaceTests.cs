@@ -123,6 +123,7 @@ public class EndOfRaceTests : GameTest
 		GameObject manager = Find("game_manager");
 		EngineHost.Run(3f);
 		Assert.Equal(mode == GameState.GameMode.NORMAL, (bool)Find("fuel(Clone)"));
+		if (mode == GameState.GameMode.NORMAL) Assert.Equal(fuel.ToString(), Text(Find("fuel(Clone)"), "fuel_value").CommittedText);
 		screen.SendMessage("Restart");
 		Assert.True(Find("loading(Clone)"));
 		EngineHost.Step();

@@ -71,7 +71,6 @@ public class MenuTests : GameTest
 	public void MusicButtonPlaysAndPausesTheMusic()
 	{
 		EngineHost.Load("main_menu");
-		MusicManager.GetInstance().PlayMusic(MusicManager.MusicType.MENU_THEME);
 		GameObject button = Find("music_button");
 		Assert.True(Shown(button, "music_icon_off"));
 		Assert.DoesNotContain("MENU_THEME", log.ToString());
