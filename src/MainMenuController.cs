@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Boots the game each time the main menu loads: saved progress and settings, the menu music, publisher
-/// flags and the ads.
+/// Boots the game each time the main menu loads: saved progress and settings, the menu music,
+/// publisher flags and the ads.
 /// </summary>
 public class MainMenuController : MonoBehaviour
 {
