@@ -254,7 +254,7 @@ public class EndlessFailedController : MonoBehaviour
 	/// </summary>
 	private void Recalculate()
 	{
-		base.StartCoroutine(this.DecrementFieldValue(0f, this.diamondsValue, GameState.DIAMONDS_COLLECTED));
+		base.StartCoroutine(this.DecrementFieldValue(0f, this.diamondsValue, GameState.DIAMONDS_COLLECTED * GameParams.DIAMOND_TO_COIN_CONVERTION_RATIO));
 		base.StartCoroutine(this.IncrementFieldValue(0f, this.coinsValue, GameState.COINS_COLLECTED, GameState.DIAMONDS_COLLECTED * GameParams.DIAMOND_TO_COIN_CONVERTION_RATIO, 1));
 		if (GameState.COINS_COLLECTED >= 5)
 		{

@@ -122,7 +122,7 @@ public class GameParams
 	
 	public static int DIAMOND_TO_COIN_CONVERTION_RATIO = 3;
 	
-	public static int INITIAL_GLOBAL_TRASH_CURRENCY = 400;
+	public const int INITIAL_GLOBAL_TRASH_CURRENCY = 400;
 	
 	public static int GOOGLES_UNIT_PRICE = 300;
 	

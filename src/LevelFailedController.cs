@@ -206,8 +206,8 @@ public class LevelFailedController : MonoBehaviour
 			float time = countTime;
 			const float iterations = 15;
 			float chunkedTime = time / iterations;
-			// Integer division happens before the float conversion, so values under 15 give a step
-			// of 0 and only the final write reaches zero.
+			// Step size is rounded up, so values under 15 step by 1; the Max below stops the count
+			// at zero.
 			float chunkedValue = Mathf.Ceil(maxValue/iterations);
 			
 			for(int i=0; i<iterations; ++i)
@@ -238,9 +238,9 @@ public class LevelFailedController : MonoBehaviour
 	
 	private void Recalculate()
 	{
-		// The diamond field counts down from the raw diamond count while the coin field rises by
-		// the converted amount to the combined total.
-		StartCoroutine(DecrementFieldValue(0, diamondsValue, GameState.DIAMONDS_COLLECTED));
+		// The diamond field counts down from the diamonds' coin value while the coin field rises by
+		// that amount to the combined total.
+		StartCoroutine(DecrementFieldValue(0, diamondsValue, GameState.DIAMONDS_COLLECTED*GameParams.DIAMOND_TO_COIN_CONVERTION_RATIO));
 		StartCoroutine(IncrementFieldValue(0, coinsValue, GameState.COINS_COLLECTED, GameState.DIAMONDS_COLLECTED*GameParams.DIAMOND_TO_COIN_CONVERTION_RATIO, 1));
 		
 		if(GameState.COINS_COLLECTED >= 5)
