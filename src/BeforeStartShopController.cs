@@ -123,11 +123,11 @@ public class BeforeStartShopController : MonoBehaviour
 		{
 			// Starts one and a half screen widths to the right and slides in to x = 0; HD uses a
 			// lower y for its larger layout.
-			base.transform.localPosition = new Vector3((float)GScreen.width * 3f / 2f, -180f, SpawnParams.Z_INGAME_MENU);
+			base.transform.localPosition = new Vector3(GScreen.width * 3f / 2f, -180f, SpawnParams.Z_INGAME_MENU);
 		}
 		else
 		{
-			base.transform.localPosition = new Vector3((float)GScreen.width * 3f / 2f, -100f, SpawnParams.Z_INGAME_MENU);
+			base.transform.localPosition = new Vector3(GScreen.width * 3f / 2f, -100f, SpawnParams.Z_INGAME_MENU);
 		}
 		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
 		{
@@ -187,8 +187,7 @@ public class BeforeStartShopController : MonoBehaviour
 				// The counter is read before it is incremented, so normal mode makes everything
 				// free when the stored count is 0, 10, 20 and so on. Every normal visit outside
 				// the two tutorials advances it.
-				int powerupsForFreeCounter = PersistManager.GetPowerupsForFreeCounter();
-				if (powerupsForFreeCounter % 10 == 0)
+				if (PersistManager.GetPowerupsForFreeCounter() % 10 == 0)
 				{
 					this.powerupsForFree = true;
 				}
@@ -221,8 +220,7 @@ public class BeforeStartShopController : MonoBehaviour
 		{
 			// Other modes share the same counter but use every fifth visit, at counts 0, 5, 10 and
 			// so on.
-			int powerupsForFreeCounter2 = PersistManager.GetPowerupsForFreeCounter();
-			if (powerupsForFreeCounter2 % 5 == 0)
+			if (PersistManager.GetPowerupsForFreeCounter() % 5 == 0)
 			{
 				this.powerupsForFree = true;
 			}
@@ -264,9 +262,9 @@ public class BeforeStartShopController : MonoBehaviour
 		{
 			// During a tutorial the booster being taught is free, so its price state is left as it
 			// is.
-			bool flag = GameState.CURRENT_LEVEL_NUM == 1 && !PlayerFlowManager.IsFlowTutorialDone(3);
-			bool flag2 = GameState.CURRENT_LEVEL_NUM == 7 && !PlayerFlowManager.IsFlowTutorialDone(4);
-			if (!flag)
+			bool gogglesMagnetTutorial = GameState.CURRENT_LEVEL_NUM == 1 && !PlayerFlowManager.IsFlowTutorialDone(3);
+			bool antiRadarTutorial = GameState.CURRENT_LEVEL_NUM == 7 && !PlayerFlowManager.IsFlowTutorialDone(4);
+			if (!gogglesMagnetTutorial)
 			{
 				if (GameParams.GLOBAL_TRASH_CURRENCY < GameParams.GOOGLES_UNIT_PRICE && !GameState.GOGGLES_ACTIVE)
 				{
@@ -291,7 +289,7 @@ public class BeforeStartShopController : MonoBehaviour
 					this.magnetItemNeedCoins.SetActive(false);
 				}
 			}
-			if (!flag2)
+			if (!antiRadarTutorial)
 			{
 				if (GameParams.GLOBAL_TRASH_CURRENCY < GameParams.ANTIRADAR_UNIT_PRICE && !GameState.ANTIRADAR_POWERUP_ACTIVE)
 				{
@@ -336,10 +334,10 @@ public class BeforeStartShopController : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool granted = false;
 		if (GameState.CURRENT_LEVEL_NUM == 1 && !PlayerFlowManager.IsFlowTutorialDone(3))
 		{
-			flag = true;
+			granted = true;
 			// Taking goggles moves the level 1 tutorial on to the magnet, which was hidden in
 			// Start.
 			this.gameController.TutorialGogglesTaken();
@@ -347,19 +345,19 @@ public class BeforeStartShopController : MonoBehaviour
 		}
 		else if (this.powerupsForFree)
 		{
-			flag = true;
+			granted = true;
 		}
 		else if (GameParams.GLOBAL_TRASH_CURRENCY >= GameParams.GOOGLES_UNIT_PRICE)
 		{
 			this.BuyItem(GameParams.GOOGLES_UNIT_PRICE);
-			flag = true;
-			GA.API.Design.NewEvent(AnalyticsParams.LEVEL_PAID_GOGGLE_POWERUP_USED + GameState.CURRENT_LEVEL_NUM, (float)GameState.CURRENT_LEVEL_NUM);
+			granted = true;
+			GA.API.Design.NewEvent(AnalyticsParams.LEVEL_PAID_GOGGLE_POWERUP_USED + GameState.CURRENT_LEVEL_NUM, GameState.CURRENT_LEVEL_NUM);
 		}
 		else
 		{
 			this.tapjoyManager.ShowOffers();
 		}
-		if (flag)
+		if (granted)
 		{
 			GameState.GOGGLES_ACTIVE = true;
 			this.gameController.ShowGogglesIcon(true);
@@ -376,26 +374,26 @@ public class BeforeStartShopController : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool granted = false;
 		if (GameState.CURRENT_LEVEL_NUM == 1 && !PlayerFlowManager.IsFlowTutorialDone(3))
 		{
-			flag = true;
+			granted = true;
 		}
 		else if (this.powerupsForFree)
 		{
-			flag = true;
+			granted = true;
 		}
 		else if (GameParams.GLOBAL_TRASH_CURRENCY >= GameParams.MAGNET_UNIT_PRICE)
 		{
-			GA.API.Design.NewEvent(AnalyticsParams.LEVEL_PAID_MAGNET_POWERUP_USED + GameState.CURRENT_LEVEL_NUM, (float)GameState.CURRENT_LEVEL_NUM);
+			GA.API.Design.NewEvent(AnalyticsParams.LEVEL_PAID_MAGNET_POWERUP_USED + GameState.CURRENT_LEVEL_NUM, GameState.CURRENT_LEVEL_NUM);
 			this.BuyItem(GameParams.MAGNET_UNIT_PRICE);
-			flag = true;
+			granted = true;
 		}
 		else
 		{
 			this.tapjoyManager.ShowOffers();
 		}
-		if (flag)
+		if (granted)
 		{
 			GameState.MAGNET_POWERUP_ACTIVE = true;
 			this.gameController.ShowMagnetPowerupIcon(true);
@@ -408,7 +406,7 @@ public class BeforeStartShopController : MonoBehaviour
 		if (GameState.CURRENT_LEVEL_NUM == 1 && !PlayerFlowManager.IsFlowTutorialDone(3))
 		{
 			this.gameController.TutorialMagnetTaken();
-			global::UnityEngine.Object.Destroy(base.gameObject, 1f);
+			UnityEngine.Object.Destroy(base.gameObject, 1f);
 		}
 		this.UpdatePrices();
 	}
@@ -419,26 +417,26 @@ public class BeforeStartShopController : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool granted = false;
 		if (GameState.CURRENT_LEVEL_NUM == 7 && !PlayerFlowManager.IsFlowTutorialDone(4))
 		{
-			flag = true;
+			granted = true;
 		}
 		else if (this.powerupsForFree)
 		{
-			flag = true;
+			granted = true;
 		}
 		else if (GameParams.GLOBAL_TRASH_CURRENCY >= GameParams.ANTIRADAR_UNIT_PRICE)
 		{
-			GA.API.Design.NewEvent(AnalyticsParams.LEVEL_PAID_ANTIRADAR_POWERUP_USED + GameState.CURRENT_LEVEL_NUM, (float)GameState.CURRENT_LEVEL_NUM);
+			GA.API.Design.NewEvent(AnalyticsParams.LEVEL_PAID_ANTIRADAR_POWERUP_USED + GameState.CURRENT_LEVEL_NUM, GameState.CURRENT_LEVEL_NUM);
 			this.BuyItem(GameParams.ANTIRADAR_UNIT_PRICE);
-			flag = true;
+			granted = true;
 		}
 		else
 		{
 			this.tapjoyManager.ShowOffers();
 		}
-		if (flag)
+		if (granted)
 		{
 			GameState.ANTIRADAR_POWERUP_ACTIVE = true;
 			this.gameController.ShowAntiRadarPowerupIcon(true);
@@ -450,7 +448,7 @@ public class BeforeStartShopController : MonoBehaviour
 		if (GameState.CURRENT_LEVEL_NUM == 7 && !PlayerFlowManager.IsFlowTutorialDone(4))
 		{
 			this.gameController.TutorialAntiRadarTaken();
-			global::UnityEngine.Object.Destroy(base.gameObject, 1.5f);
+			UnityEngine.Object.Destroy(base.gameObject, 1.5f);
 		}
 		this.UpdatePrices();
 	}
@@ -462,7 +460,7 @@ public class BeforeStartShopController : MonoBehaviour
 	public void Exit()
 	{
 		this.gameController.SetCounterValueForFasterExit(1);
-		global::UnityEngine.Object.Destroy(base.gameObject);
+		UnityEngine.Object.Destroy(base.gameObject);
 	}
 
 	/// <summary>
