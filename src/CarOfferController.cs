@@ -8,7 +8,7 @@ public class CarOfferController : MonoBehaviour
 {
 	private void Start()
 	{
-		base.transform.localPosition = new Vector3((float)GScreen.width * 3f / 2f, 0f, SpawnParams.Z_INGAME_MENU);
+		base.transform.localPosition = new Vector3(GScreen.width * 3f / 2f, 0f, SpawnParams.Z_INGAME_MENU);
 		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"x",

@@ -107,7 +107,7 @@ public class EndlessFailedController : MonoBehaviour
 		{
 			this.busted.SetActive(true);
 		}
-		base.transform.localPosition = new Vector3((float)GScreen.width * 3f / 2f, 0f, SpawnParams.Z_INGAME_MENU);
+		base.transform.localPosition = new Vector3(GScreen.width * 3f / 2f, 0f, SpawnParams.Z_INGAME_MENU);
 		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"x",
@@ -136,7 +136,6 @@ public class EndlessFailedController : MonoBehaviour
 	{
 		yield return new WaitForSeconds(2.5f);
 		MusicManager.GetInstance().PlayMusic(MusicManager.MusicType.MENU_THEME);
-		yield break;
 	}
 
 	private void CountFieldValues()
@@ -170,13 +169,13 @@ public class EndlessFailedController : MonoBehaviour
 		}
 		else
 		{
-			float tempValue = (float)startValue;
+			float tempValue = startValue;
 			float time = this.countTime;
 			float iterations = 15f;
 			float chunkedTime = time / iterations;
-			float chunkedValue = Mathf.Ceil((float)maxValue / iterations);
+			float chunkedValue = Mathf.Ceil(maxValue / iterations);
 			int i = 0;
-			while ((float)i < iterations)
+			while (i < iterations)
 			{
 				tempValue += chunkedValue;
 				textValue.text = string.Empty + tempValue;
@@ -195,7 +194,6 @@ public class EndlessFailedController : MonoBehaviour
 		{
 			this.CountingDone();
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -215,13 +213,13 @@ public class EndlessFailedController : MonoBehaviour
 		}
 		else
 		{
-			float tempValue = (float)maxValue;
+			float tempValue = maxValue;
 			float time = this.countTime;
 			float iterations = 15f;
 			float chunkedTime = time / iterations;
-			float chunkedValue = Mathf.Ceil((float)maxValue / iterations);
+			float chunkedValue = Mathf.Ceil(maxValue / iterations);
 			int i = 0;
-			while ((float)i < iterations)
+			while (i < iterations)
 			{
 				tempValue -= chunkedValue;
 				textValue.text = string.Empty + tempValue;
@@ -232,7 +230,6 @@ public class EndlessFailedController : MonoBehaviour
 			textValue.text = string.Empty + 0;
 			textValue.Commit();
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -306,9 +303,9 @@ public class EndlessFailedController : MonoBehaviour
 		float endlessBestDistance = PersistManager.GetEndlessBestDistance();
 		// Only a strictly greater distance is saved, so tying the best distance shows no badge and
 		// adds no trophy.
-		if ((float)GameState.CURRENT_DISTANCE > endlessBestDistance)
+		if (GameState.CURRENT_DISTANCE > endlessBestDistance)
 		{
-			PersistManager.SetEndlessBestDistance((float)GameState.CURRENT_DISTANCE);
+			PersistManager.SetEndlessBestDistance(GameState.CURRENT_DISTANCE);
 			this.PunchObject(this.bestDistanceBadge);
 			PersistManager.AddTrophyToShowOnMenu();
 		}
@@ -351,7 +348,6 @@ public class EndlessFailedController : MonoBehaviour
 		this.trashCurrencyValue.text = string.Empty + GameParams.GLOBAL_TRASH_CURRENCY;
 		this.trashCurrencyValue.Commit();
 		this.buttons.SetActive(true);
-		yield break;
 	}
 
 	private void Fanfare()
@@ -362,12 +358,12 @@ public class EndlessFailedController : MonoBehaviour
 		// movement ignores the time scale, so they still move if the game is paused.
 		for (int i = 0; i < 20; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.fanfareStarPrefab) as GameObject;
-			gameObject.transform.parent = this.anchorUpperRight;
-			gameObject.transform.localPosition = localPosition;
-			float x = localPosition.x + (float)UnityEngine.Random.Range(-200, 200);
-			float y = localPosition.y + (float)UnityEngine.Random.Range(-200, 200);
-			iTween.MoveTo(gameObject, iTween.Hash(new object[]
+			GameObject star = UnityEngine.Object.Instantiate(this.fanfareStarPrefab) as GameObject;
+			star.transform.parent = this.anchorUpperRight;
+			star.transform.localPosition = localPosition;
+			float x = localPosition.x + UnityEngine.Random.Range(-200, 200);
+			float y = localPosition.y + UnityEngine.Random.Range(-200, 200);
+			iTween.MoveTo(star, iTween.Hash(new object[]
 			{
 				"x",
 				x,
