@@ -9,9 +9,6 @@ public class EndlessUnlockedController : MonoBehaviour {
 
 	private GameController gameController;
 	
-	public EndlessUnlockedController() {
-	}
-	
 	private void Awake() {
 		gameController = GameObject.Find(GameParams.GAME_CONTROLLER_NAME).GetComponent<GameController>();
 	}

@@ -10,9 +10,6 @@ public class FanfareStarController : MonoBehaviour {
 	private tk2dSprite sprite;
 	private float alpha = 255;
 
-	public FanfareStarController() {		
-	}
-	
 	private void Start() {
 		// Real time is used so the fade keeps running when the time scale is zero.
 		lastTime = Time.realtimeSinceStartup;

@@ -22,9 +22,6 @@ public class InGameStoreController : MonoBehaviour {
 	
 	private bool hidden = true;
 	
-	public InGameStoreController() {
-	}
-	
 	private void Awake() {
 		// The resting y depends on the HD scheme.
 		if (PortingHelper.SCHEME_HD) {

@@ -55,9 +55,6 @@ public class LevelCompletedController : MonoBehaviour {
 	
 	private int starsToShow;
 	
-	public LevelCompletedController() {
-	}
-	
 	private void Awake() {
 		gameController = GameObject.Find(GameParams.GAME_CONTROLLER_NAME).GetComponent<GameController>();
 		cameraTransform = GameObject.Find(GameParams.MAIN_CAMERA_NAME).transform;
@@ -366,8 +363,8 @@ public class LevelCompletedController : MonoBehaviour {
 		incCountIndex ++;
 		// Waits for three counters when a reward is shown and two otherwise; the counter is never
 		// reset.
-		int num = showReward ? 3 : 2;
-		if (incCountIndex == num) {
+		int countersNum = showReward ? 3 : 2;
+		if (incCountIndex == countersNum) {
 			ShowStars();
 		}
 	}
